@@ -1,4 +1,3 @@
-using BaseLib.CustomUi;
 using System;
 using System.IO;
 using System.Linq;
@@ -29,6 +28,7 @@ namespace MarinerSetup
         /// This is relative to the process working directory, not to the executable's own folder.
         /// </summary>
         public static string SetupFileFolder { get { return Path.Combine(Directory.GetCurrentDirectory(), "SetupFiles"); } }
+        public static string FW4SetupFileFolder { get { return Path.Combine(SetupFileFolder, "FW4"); } }
         public static string SqlServerSetupFileFolder { get { return Path.Combine(SetupFileFolder, "SqlServer"); } }
         public static string MarinerSystemSetupFileFolder { get { return Path.Combine(SetupFileFolder, "MarinerSystem"); } }
         public static string UpdateServiceSetupFileFolder { get { return Path.Combine(SetupFileFolder, "UpdateService"); } }

@@ -1,5 +1,4 @@
 #region Using directives
-using BaseLib.Extensions;
 using MarinerSetup.Models;
 using MarinerSetup.Models.Installations;
 using MarinerSetup.Models.OptionalServices;
@@ -11,7 +10,6 @@ using System.Windows;
 using BaseLib.OS;
 using BaseLib;
 using MarinerSetup.Properties;
-using BaseLib.CustomUi;
 #endregion
 
 namespace MarinerSetup

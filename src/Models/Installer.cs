@@ -2,7 +2,6 @@ using System.Diagnostics;
 using System.ServiceProcess;
 using Microsoft.Practices.Prism.Commands;
 using BaseLib;
-using MarinerSetup.Infrastructure;
 using MarinerSetup.Models.OptionalServices;
 
 namespace MarinerSetup.Models

@@ -4,7 +4,6 @@ using System.Linq;
 using BaseLib;
 using BaseLib.Project_features;
 using MarinerSetup.Installations;
-using MarinerSetup.Infrastructure;
 using MarinerSetup.Models.Installations;
 
 

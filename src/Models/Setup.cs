@@ -3,15 +3,12 @@ using BaseLib.OS;
 using BaseLib.Project_features;
 using Microsoft.Practices.Prism.ViewModel;
 using MarinerSetup.Installations;
-using MarinerSetup.OptionalServices;
-using MarinerSetup.Infrastructure;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using MarinerSetup.Models.Installations;
 using MarinerSetup.Models.OptionalServices;
-using BaseLib.Launcher;
 
 namespace MarinerSetup.Models
 {

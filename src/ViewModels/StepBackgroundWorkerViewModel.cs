@@ -3,7 +3,6 @@ using System.ComponentModel;
 
 using MarinerSetup.Models;
 
-using Microsoft.Practices.Prism;
 
 namespace MarinerSetup.ViewModels
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Commands;
 
 using MarinerSetup.Models;

@@ -1,5 +1,4 @@
 using MarinerSetup.Models;
-using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Commands;
 using MarinerSetup.Models.Installations;
 using MarinerSetup.Properties;

@@ -1,12 +1,10 @@
 using System;
 using MarinerSetup.Models;
 using System.Windows;
-using Microsoft.Practices.Prism;
 using Microsoft.Practices.Prism.Commands;
 using MarinerSetup.Models.Installations;
 using System.IO;
 using System.ComponentModel;
-using Microsoft.Practices.Prism.Validations;
 using MVVMHelper.Validators;
 using MarinerSetup.Models.Commands;
 using System.Windows.Controls;
