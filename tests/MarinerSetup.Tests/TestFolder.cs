@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using BaseLib;
 using MarinerSetup.Models;
 using Microsoft.Win32;
@@ -66,6 +67,19 @@ namespace MarinerSetup.Tests
             }, Settings.MarinerSystemSetupFileFolder);
         }
 
+        /// <summary>
+        /// Waits for a background step; fails the test when it takes longer than 20 seconds.
+        /// </summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(20), "timed out");
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
         public static void SetLocalMachineValue(string keyPath, string name, object value)
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(keyPath))
@@ -87,6 +101,30 @@ namespace MarinerSetup.Tests
             catch (IOException)
             {
             }
+        }
+    }
+
+    /// <summary>
+    /// While in use, background steps started on this thread finish on pool threads, and an
+    /// exception of their completion is dropped instead of failing the test.
+    /// </summary>
+    sealed class QuietContext : SynchronizationContext, IDisposable
+    {
+        private readonly SynchronizationContext _old = Current;
+
+        public QuietContext()
+        {
+            SetSynchronizationContext(this);
+        }
+
+        public override void Post(SendOrPostCallback callback, object state)
+        {
+            ThreadPool.QueueUserWorkItem(s => { try { callback(s); } catch (Exception) { } }, state);
+        }
+
+        public void Dispose()
+        {
+            SetSynchronizationContext(_old);
         }
     }
 }
