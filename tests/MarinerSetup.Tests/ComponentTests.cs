@@ -99,7 +99,7 @@ namespace MarinerSetup.Tests
         }
 
         [Fact]
-        public void CancellingEndsTheRunningPackage()
+        public async Task CancellingEndsTheRunningPackage()
         {
             using (var folder = new TestFolder())
             {
@@ -110,8 +110,8 @@ namespace MarinerSetup.Tests
 
                 component.CancelInstallation();
 
-                Assert.True(install.Wait(10000));
-                Assert.False(install.Result);
+                Assert.Same(install, await Task.WhenAny(install, Task.Delay(10000)));
+                Assert.False(await install);
                 Assert.Equal(InstallationResult.CanceledByUser, component.InstallResult);
             }
         }

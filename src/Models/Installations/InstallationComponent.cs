@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using BaseLib;
 using Microsoft.Practices.Prism.ViewModel;
 using Microsoft.Win32;
 
@@ -174,6 +175,24 @@ namespace MarinerSetup.Models.Installations
             using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
             using (RegistryKey key = baseKey.OpenSubKey(keyPath))
                 return key != null;
+        }
+
+        /// <summary>
+        /// Adds a firewall rule for a program; a rule that cannot be added is logged and does not
+        /// fail the installation.
+        /// </summary>
+        protected static void AddFireWallRule(BaseLib.OS.OperatingSystem os, string ruleName, Func<string> getProgramPath)
+        {
+            try
+            {
+                int exitCode = SystemManager.AddExceptionRuleToFireWall(os, ruleName, getProgramPath());
+                if (exitCode != 0)
+                    AppManager.WriteLog(string.Format("Adding firewall rule {0} failed with code {1}.", ruleName, exitCode));
+            }
+            catch (Exception e)
+            {
+                AppManager.WriteLog(e, string.Format("Adding firewall rule {0} failed!", ruleName));
+            }
         }
 
         #endregion

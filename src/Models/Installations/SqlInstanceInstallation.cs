@@ -1,6 +1,4 @@
-using System;
 using System.IO;
-using BaseLib;
 
 namespace MarinerSetup.Models.Installations
 {
@@ -51,23 +49,9 @@ namespace MarinerSetup.Models.Installations
         {
             if (!base.Install())
                 return false;
-            addFireWallRule(string.Format("SQL Server ({0})", Settings.SqlInstanceName), () => SqlInstanceAnalyzer.GetSqlServerInstanceServiceFilePath(Settings.SqlInstanceName));
-            addFireWallRule("SQL Server Browser", SqlInstanceAnalyzer.GetSqlBrowserServiceFilePath);
+            AddFireWallRule(_os, string.Format("SQL Server ({0})", Settings.SqlInstanceName), () => SqlInstanceAnalyzer.GetSqlServerInstanceServiceFilePath(Settings.SqlInstanceName));
+            AddFireWallRule(_os, "SQL Server Browser", SqlInstanceAnalyzer.GetSqlBrowserServiceFilePath);
             return true;
-        }
-
-        private void addFireWallRule(string ruleName, Func<string> getServiceFilePath)
-        {
-            try
-            {
-                int exitCode = SystemManager.AddExceptionRuleToFireWall(_os, ruleName, getServiceFilePath());
-                if (exitCode != 0)
-                    AppManager.WriteLog(string.Format("Adding firewall rule {0} failed with code {1}.", ruleName, exitCode));
-            }
-            catch (Exception e)
-            {
-                AppManager.WriteLog(e, string.Format("Adding firewall rule {0} failed!", ruleName));
-            }
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using BaseLib;
 using MarinerSetup.Models.Installations;
 using Microsoft.Win32;
 
@@ -73,16 +72,7 @@ namespace MarinerSetup.Models.OptionalServices
         {
             if (!base.Install())
                 return false;
-            try
-            {
-                int exitCode = SystemManager.AddExceptionRuleToFireWall(_os, Caption, getServiceFilePath());
-                if (exitCode != 0)
-                    AppManager.WriteLog(string.Format("Adding firewall rule {0} failed with code {1}.", Caption, exitCode));
-            }
-            catch (Exception e)
-            {
-                AppManager.WriteLog(e, string.Format("Adding firewall rule {0} failed!", Caption));
-            }
+            AddFireWallRule(_os, Caption, getServiceFilePath);
             return true;
         }
 
