@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using MarinerSetup.Models;
+using MarinerSetup.Models.Commands;
 using MarinerSetup.Models.Installations;
 using MarinerSetup.ViewModels;
 using Xunit;
@@ -35,7 +36,7 @@ namespace MarinerSetup.Tests
                 Assert.False(step.IsValid());
                 step.InstallingPath = folder.Combine("Service");
 
-                step.Port = AvailablePortRangeBelow();
+                step.Port = AvailablePortManager.MinPortRange - 1;
                 Assert.False(step.IsValid());
                 Assert.False(step.IsEnableNext);
 
@@ -59,11 +60,6 @@ namespace MarinerSetup.Tests
                 Assert.True(step.CanGoNext());
                 Assert.False(step.BadPort);
             }
-        }
-
-        private static int AvailablePortRangeBelow()
-        {
-            return MarinerSetup.Models.Commands.AvailablePortManager.MinPortRange - 1;
         }
 
         [Fact]
