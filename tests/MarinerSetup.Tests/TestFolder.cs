@@ -68,6 +68,16 @@ namespace MarinerSetup.Tests
         }
 
         /// <summary>
+        /// Reads the setup log without locking out the setup's own writes to it.
+        /// </summary>
+        public static string ReadLog()
+        {
+            using (var stream = new FileStream(AppManager.CurrentLogFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (var reader = new StreamReader(stream))
+                return reader.ReadToEnd();
+        }
+
+        /// <summary>
         /// Waits for a background step; fails the test when it takes longer than 20 seconds.
         /// </summary>
         public static void WaitFor(Func<bool> condition)

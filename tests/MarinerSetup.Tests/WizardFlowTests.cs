@@ -32,7 +32,7 @@ namespace MarinerSetup.Tests
                 vm.GoNextCommand.Execute(null);
                 Assert.Equal(StepType.UpdaterSettings, vm.Scenario.CurrentStep.Type);
                 vm.GoNextCommand.Execute(null);
-                TestFolder.WaitFor(() => vm.Scenario.CurrentStep.Type == StepType.MarinerSettings);
+                TestFolder.WaitFor(() => { lock (steps) return steps.Contains(StepType.MarinerSettings); });
                 vm.InstallationMarinerSettingsViewModel.InstallingPath = folder.Combine("Mariner");
                 vm.GoNextCommand.Execute(null);
                 TestFolder.WaitFor(() => vm.FinishViewModel.IsEnableNext);
@@ -44,7 +44,7 @@ namespace MarinerSetup.Tests
                 Assert.Contains(vm.CurrentSetup.MarinerSystem.MsiLogFile, TestFolder.ReadArgs(msi));
                 Assert.Contains("INSTALLFOLDER=", TestFolder.ReadArgs(serviceMsi));
                 Assert.Contains(vm.CurrentSetup.UpdateService.MsiLogFile, TestFolder.ReadArgs(serviceMsi));
-                Assert.Contains("SETUP COMPLETED WITH RESULT: Success", File.ReadAllText(AppManager.CurrentLogFilePath));
+                Assert.Contains("SETUP COMPLETED WITH RESULT: Success", TestFolder.ReadLog());
                 Assert.True(File.Exists(Path.Combine(AppManager.CurrentLogDir, Settings.LogPackageDirName, Settings.LogPackageZipName + ".zip")));
                 Assert.True(File.Exists(Path.Combine(Settings.CommonAppDataFolderPath, "MARINOS", "Unknown", "3.7.0.1", "SetupParameters.xml")));
                 TestFolder.DeleteLocalMachineKey(FW4Key);
@@ -63,7 +63,7 @@ namespace MarinerSetup.Tests
                     noInfo = new SetupViewModel();
                 Assert.Equal(StepType.Finish, noInfo.Scenario.CurrentStep.Type);
                 Assert.Equal(SetupResult.Error, noInfo.CurrentSetup.Result);
-                TestFolder.WaitFor(() => File.ReadAllText(AppManager.CurrentLogFilePath).Contains("SETUP COMPLETED WITH RESULT: Error"));
+                TestFolder.WaitFor(() => TestFolder.ReadLog().Contains("SETUP COMPLETED WITH RESULT: Error"));
 
                 folder.WriteSystemInfo(SetupModeType.Full);
                 var full = new SetupViewModel();
