@@ -67,7 +67,7 @@ namespace MarinerSetup
             // The exception is marked handled, so the app keeps running and either finishes
             // through the view model's error path or shuts down.
             e.Handled = true;
-            if (Application.Current.MainWindow.DataContext != null && Application.Current.MainWindow.DataContext is SetupViewModel)
+            if (Application.Current.MainWindow != null && Application.Current.MainWindow.DataContext != null && Application.Current.MainWindow.DataContext is SetupViewModel)
             {
                 (Application.Current.MainWindow.DataContext as SetupViewModel).FinishBecauseOfError();
             }

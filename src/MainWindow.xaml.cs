@@ -4,6 +4,7 @@ using System.Windows;
 
 using MarinerSetup.Views.StandardViews;
 using System.ComponentModel;
+using System.Linq;
 
 #endregion
 
@@ -26,7 +27,7 @@ namespace MarinerSetup
         {
             // If no handler is attached, closing is allowed. Any handler that returns false
             // cancels the close.
-            if (OnCanClose!=null && !OnCanClose())
+            if (OnCanClose!=null && OnCanClose.GetInvocationList().Cast<CanClose>().Any(canClose => !canClose()))
             {
                 e.Cancel = true;
                 return;

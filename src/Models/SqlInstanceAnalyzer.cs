@@ -60,7 +60,10 @@ namespace MarinerSetup.Models
 
             RegistryKey rKey = rbaseKey.OpenSubKey(RegistryKeyPath);
             if (rKey == null)
+            {
+                rbaseKey.Close();
                 return null;
+            }
 
             Dictionary<string, string> instances = new Dictionary<string, string>();
             string[] instanceNames = rKey.GetValueNames();

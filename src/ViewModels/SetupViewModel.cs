@@ -246,11 +246,13 @@ namespace MarinerSetup.ViewModels
             // the user checked it.
             if (this.Scenario.CurrentStep.Type == StepType.AdditionalComponents && this.CurrentSetup.UpdateService.State == ComponetState.ForInstall && this.CurrentSetup.UpdateService.IsChecked)
                 this.InstallationUpdaterSettingsViewModel.Prepare();
-            // Already installed or unchecked: both updater steps are skipped.
-            if (this.Scenario.CurrentStep.Type == StepType.AdditionalComponents && (this.CurrentSetup.UpdateService.State == ComponetState.AlreadyInstalled || !this.CurrentSetup.UpdateService.IsChecked))
+            // Already installed or unchecked: both updater steps are skipped; otherwise they are
+            // shown again, so checking the service after a repeat brings them back.
+            if (this.Scenario.CurrentStep.Type == StepType.AdditionalComponents)
             {
-                this.InstallationUpdaterSettingsViewModel.SetMissing(true);
-                this.InstallationUpdaterViewModel.SetMissing(true);
+                bool skipUpdater = this.CurrentSetup.UpdateService.State == ComponetState.AlreadyInstalled || !this.CurrentSetup.UpdateService.IsChecked;
+                this.InstallationUpdaterSettingsViewModel.SetMissing(skipUpdater);
+                this.InstallationUpdaterViewModel.SetMissing(skipUpdater);
             }
 
             // On the settings step Next is blocked until CanGoNext accepts the settings; the

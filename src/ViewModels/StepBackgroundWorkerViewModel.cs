@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using BaseLib;
 
 using MarinerSetup.Models;
 
@@ -131,19 +132,28 @@ namespace MarinerSetup.ViewModels
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // After an abort, the normal finish is skipped, so Next is not enabled and the wizard
-            // does not move on.
+            // does not move on. The callback is used once, so a later run finishes normally.
             if (onCompleteExecuteStep != null)
             {
-                onCompleteExecuteStep();
+                Action onComplete = onCompleteExecuteStep;
+                onCompleteExecuteStep = null;
+                onComplete();
                 return;
+            }
+            // Work that threw counts as a failed step and an error of the setup.
+            bool result = e.Error == null && (bool)e.Result;
+            if (e.Error != null)
+            {
+                AppManager.WriteLog(e.Error, string.Format("Step {0} failed!", Type));
+                CurrentSetup.Result = SetupResult.Error;
             }
             switch (ActionAfterFinish)
             {
                 case ActionAfterStepFinish.BtnEnable:
-                    ExecuteFinish((bool)e.Result);
+                    ExecuteFinish(result);
                     break;
                 case ActionAfterStepFinish.GoNext:
-                    ExecuteFinishAndGoNextStep((bool)e.Result);
+                    ExecuteFinishAndGoNextStep(result);
                     break;
             }
         }

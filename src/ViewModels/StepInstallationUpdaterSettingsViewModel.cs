@@ -46,6 +46,7 @@ namespace MarinerSetup.ViewModels
             {
                 CurrentSetup.UpdateService.InstallingPath = value;
                 RaisePropertyChanged(() => InstallingPath);
+                IsEnableNext = IsValid();
             }
         }
 
@@ -171,9 +172,10 @@ namespace MarinerSetup.ViewModels
 		public bool CanGoNext()
 		{
 			// Checking whether the port is free is kept until Next is pressed, not done on every
-			// keystroke; it sets BadPort for the view and gives the final Next state.
+			// keystroke; it sets BadPort for the view, and with the field checks gives the final
+			// Next state.
 			BadPort = !AvailablePortManager.IsPortAvailable(Port);
-			return IsEnableNext = !BadPort;
+			return IsEnableNext = IsValid() && !BadPort;
 		}
 		#endregion
 

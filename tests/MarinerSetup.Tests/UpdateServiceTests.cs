@@ -34,6 +34,8 @@ namespace MarinerSetup.Tests
 
                 step.InstallingPath = "";
                 Assert.False(step.IsValid());
+                Assert.False(step.IsEnableNext);
+                Assert.False(step.CanGoNext());
                 step.InstallingPath = folder.Combine("Service");
 
                 step.Port = AvailablePortManager.MinPortRange - 1;

@@ -56,14 +56,15 @@ namespace MarinerSetup.Tests
         {
             using (var folder = new TestFolder())
             {
-                // Without a system the finish step fails after its report, as the program's
-                // unhandled-exception handler expects; the test's context takes that failure.
+                // Without a system the finish step fails after its report, and still leaves
+                // waiting; the test's context drops a failure that escapes the step.
                 SetupViewModel noInfo;
                 using (new QuietContext())
                     noInfo = new SetupViewModel();
                 Assert.Equal(StepType.Finish, noInfo.Scenario.CurrentStep.Type);
                 Assert.Equal(SetupResult.Error, noInfo.CurrentSetup.Result);
-                TestFolder.WaitFor(() => TestFolder.ReadLog().Contains("SETUP COMPLETED WITH RESULT: Error"));
+                TestFolder.WaitFor(() => !noInfo.FinishViewModel.IsWaiting);
+                Assert.Contains("SETUP COMPLETED WITH RESULT: Error", TestFolder.ReadLog());
 
                 folder.WriteSystemInfo(SetupModeType.Full);
                 var full = new SetupViewModel();
@@ -89,6 +90,24 @@ namespace MarinerSetup.Tests
                 Assert.Equal(StepType.AdditionalComponents, serverOnly.Scenario.CurrentStep.Type);
                 Assert.Equal(SetupType.Server, serverOnly.CurrentSetup.Type);
                 TestFolder.WaitFor(() => serverOnly.InstallationComponentViewModel.IsEnableNext);
+
+                // The update service, unchecked and then checked again after a repeat, gets its
+                // steps back.
+                folder.WriteSystemInfo(SetupModeType.ClientOnly);
+                var client = new SetupViewModel();
+                client.GoNextCommand.Execute(null);
+                TestFolder.WaitFor(() => client.InstallationComponentViewModel.IsEnableNext);
+                client.CurrentSetup.UpdateService.IsChecked = false;
+                client.GoNextCommand.Execute(null);
+                Assert.Equal(StepType.AdditionalComponentsInstallResult, client.Scenario.CurrentStep.Type);
+                TestFolder.WaitFor(() => !client.Scenario.CurrentStep.IsWaiting);
+                TestFolder.SetLocalMachineValue(FW4Key, "Release", 461808);
+                client.RepeatCommand.Execute(null);
+                TestFolder.WaitFor(() => client.InstallationComponentViewModel.IsEnableNext);
+                client.CurrentSetup.UpdateService.IsChecked = true;
+                client.GoNextCommand.Execute(null);
+                Assert.Equal(StepType.UpdaterSettings, client.Scenario.CurrentStep.Type);
+                TestFolder.DeleteLocalMachineKey(FW4Key);
             }
         }
     }
