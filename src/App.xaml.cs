@@ -79,21 +79,20 @@ namespace MarinerSetup
         {
             try
             {
-                string cleanDir = Path.Combine(Settings.SetupActionsFolder, Settings.CleanNameExe);
+                string cleanerPath = Path.Combine(Settings.SetupActionsFolder, Settings.CleanNameExe);
                 // A copy in the system temp folder is run instead of the file under SetupActions,
                 // so the original is not held open by the running cleaner.
-                string fileDir = Path.Combine(Path.GetTempPath(), Settings.CleanNameExe);
+                string tempCleanerPath = Path.Combine(Path.GetTempPath(), Settings.CleanNameExe);
 
                 // Overwrite is on so that a copy left by an earlier run does not make the copy
                 // fail.
-                File.Copy(cleanDir, fileDir, true);
+                File.Copy(cleanerPath, tempCleanerPath, true);
 
                 Process process = new Process();
-                process.StartInfo = new ProcessStartInfo(fileDir);
+                process.StartInfo = new ProcessStartInfo(tempCleanerPath);
 
-                string boundArguments = Settings.MainSetupFolderPath;
                 // The path is quoted because a user-profile path can contain spaces.
-                process.StartInfo.Arguments = "\"" + boundArguments + "\"";
+                process.StartInfo.Arguments = "\"" + Settings.MainSetupFolderPath + "\"";
 
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 

@@ -175,10 +175,10 @@ namespace MarinerSetup
                 /// <summary>
                 /// /Устанавливаем локальную директорию
                 /// </summary>
-                string emptyParth = Path.Combine(AppManager.CurrentLogDir, Settings.LogPackageDirName);
+                string logPackageDir = Path.Combine(AppManager.CurrentLogDir, Settings.LogPackageDirName);
 
-                if (!Directory.Exists(emptyParth))
-                    Directory.CreateDirectory(emptyParth);
+                if (!Directory.Exists(logPackageDir))
+                    Directory.CreateDirectory(logPackageDir);
 
                 /// <summary>
                 /// Формируем список логов
@@ -195,7 +195,7 @@ namespace MarinerSetup
                         AppManager.WriteLog(string.Format("Log file {0} not found!", log));
                 }
 
-                string archPath = Path.Combine(emptyParth, Settings.LogPackageZipName);
+                string archPath = Path.Combine(logPackageDir, Settings.LogPackageZipName);
 
                 /// <summary>
                 /// Создаем архив
