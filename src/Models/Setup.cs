@@ -245,8 +245,7 @@ namespace MarinerSetup.Models
             // results.
             RequiredComponentList = new List<InstallationComponent>();
 
-            FW4Installation FW4Installation = new FW4Installation();
-            RequiredComponentList.Add(FW4Installation);
+            RequiredComponentList.Add(new FW4Installation());
 
             OptionalComponentList = new List<InstallationComponent>();
             // Adds the same UpdateService object that InstallUpdateService installs, so its result
@@ -258,8 +257,7 @@ namespace MarinerSetup.Models
         {
             CompileDefaultInstallationComponets();
 
-            SqlInstanceInstallation  SqlInstallation1 = new SqlInstanceInstallation(CurrentOS);
-            RequiredComponentList.Add(SqlInstallation1);
+            RequiredComponentList.Add(new SqlInstanceInstallation(CurrentOS));
         }
 
         #endregion
@@ -328,8 +326,7 @@ namespace MarinerSetup.Models
 
         public void WriteSetupInfoToReport()
         {
-            string report = generateReport();
-            AppManager.WriteLog(report);
+            AppManager.WriteLog(generateReport());
         }
 
         /// <summary>
@@ -354,21 +351,21 @@ namespace MarinerSetup.Models
 
                 if (RequiredComponentList != null)
                 {
-                    report += string.Format("\nAdditional components");
+                    report += "\nAdditional components";
                     foreach (InstallationComponent comp in RequiredComponentList)
                     {
                         report += string.Format("\n\t{0}: {1}\t{2}", comp.Caption, comp.State.ToString(), comp.InstallResult != InstallationResult.Empty ? string.Format("--> {0}", comp.InstallResult.ToString()) : string.Empty);
                     }
                 }
 
-                report += string.Format("\n\nMariner system installation");
+                report += "\n\nMariner system installation";
                 report += string.Format("\n\t{0}:\t{1}\t{2}{3}", MarinerSystem.Caption, MarinerSystem.State.ToString(),
                      MarinerSystem.InstallResult != InstallationResult.Empty ? string.Format("--> {0}", MarinerSystem.InstallResult.ToString()) : string.Empty,
                      MarinerSystem.InstallResult == InstallationResult.SuccessfullyInstalled ? string.Format(" to {0}", MarinerSystem.InstallingPath) : string.Empty);
 
             }
 
-            report += string.Format("\n\nCurrent System Info");
+            report += "\n\nCurrent System Info";
             report += string.Format("\n\tCurrent operation system: {0}", CurrentOS != null ? CurrentOS.ToString() : "NA");
             if (CurrentOS != null)
                 report += string.Format(" [{0}]", CurrentOS.Is64BitOperatingSystem ? "x64" : "x86");
@@ -400,9 +397,7 @@ namespace MarinerSetup.Models
             if (MarinerSystem.InstallResult != InstallationResult.Empty && MarinerSystem.InstallResult != InstallationResult.CanceledByUser)
                 logFilesList.Add(MarinerSystem.MsiLogFile);
 
-            string zipLogPackagePath = SetupManager.CreateLogPackage(logFilesList.ToArray());
-
-            return zipLogPackagePath;
+            return SetupManager.CreateLogPackage(logFilesList.ToArray());
         }
 
         /// <summary>

@@ -34,15 +34,13 @@ namespace MarinerSetup.Models
             if (args == null || args.Count() == 0)
                 return null;
             SetupSession session = new SetupSession();
-            var argsList = args.ToList();
-            foreach (string arg in argsList)
+            foreach (string arg in args)
             {
                 SessionArgs sessionArgs;
                 // Parsing is case-sensitive; words that are not SessionArgs names are skipped.
                 // When the same kind of setting appears twice, the later one wins, e.g. "ru en"
                 // gives EN.
-                bool parseEnumResult = Enum.TryParse<SessionArgs>(arg, out sessionArgs);
-                if (parseEnumResult == false)
+                if (!Enum.TryParse<SessionArgs>(arg, out sessionArgs))
                     continue;
                 switch (sessionArgs)
                 {

@@ -95,7 +95,7 @@ namespace MarinerSetup.Models
             try
             {
                 // SQLServiceType 1 limits the results to database engine services.
-                string queryString = string.Format("select * from SqlServiceAdvancedProperty where SQLServiceType = 1 and PropertyName = 'instanceID'");
+                string queryString = "select * from SqlServiceAdvancedProperty where SQLServiceType = 1 and PropertyName = 'instanceID'";
                 ManagementObjectSearcher search = new ManagementObjectSearcher(correctWmiNameSpace, queryString);
 
                 foreach (ManagementObject result in search.Get())
@@ -206,7 +206,7 @@ namespace MarinerSetup.Models
             var matches = regx.Match(file);
 
             if(matches.Success)
-                 filename = regx.Match(file).Result("${path}");
+                 filename = matches.Result("${path}");
 
             return filename;
         }
@@ -233,7 +233,7 @@ namespace MarinerSetup.Models
             var matches = regx.Match(file);
 
             if (matches.Success)
-                filename = regx.Match(file).Result("${path}");
+                filename = matches.Result("${path}");
 
             return filename;
         }

@@ -40,9 +40,7 @@ namespace MarinerSetup.ViewModels
         #region StepBackgroundWorkerViewModel overrides
         protected override bool executeStepDoing()
         {
-            bool result;
-            result = CurrentSetup.InstallUpdateService();
-            return result;
+            return CurrentSetup.InstallUpdateService();
         }
 
         /// <summary>
